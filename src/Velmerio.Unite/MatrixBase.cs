@@ -42,7 +42,7 @@ namespace Velmerio.Unite
         {
             _stCubes = null;
             _stQuads = null;
-            _mesh.Clear();
+            _mesh?.Clear();
             _mesh = null;
         }
 

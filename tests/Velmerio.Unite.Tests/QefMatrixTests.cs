@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -38,6 +40,24 @@ namespace Velmerio.Unite.Tests
             Assert.True(front.Texture.GetPixel(1, 0) == new Color(0f, 0f, 1f));
             Assert.Equal(16, matrix.MinTextureWidth);
             Assert.Equal(8, matrix.MinTextureHeight);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static WeakReference[] InitAndDrop()
+        {
+            QbMatrix qb = new QbMatrix(new[] { new VelmerioCube(0, 0, 0, Color.white, 127) }, "qb");
+            qb.Init();
+            return new[] { new WeakReference(Import(TwoVoxelBar)), new WeakReference(qb) };
+        }
+
+        [Fact]
+        public void CollectedMatricesAreFinalizedWithoutEndingTheProcess()
+        {
+            WeakReference[] matrices = InitAndDrop();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+
+            Assert.All(matrices, m => Assert.False(m.IsAlive));
         }
     }
 }

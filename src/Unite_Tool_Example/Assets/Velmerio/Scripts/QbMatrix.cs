@@ -72,7 +72,7 @@ namespace Velmerio.Unite
             List<int> triangles = new List<int>();
             
             // pivot alignment for cubes
-            _props.PivotAlign.PivotShift(_props.Dimensions);
+            Vector3 alignXYZ = _props.PivotAlign.PivotShift(_props.Dimensions);
             for (int n = 0; n < _stCubes.Length; n++)
             {   
                 int vertexIndex = vertices.Count;
@@ -80,7 +80,7 @@ namespace Velmerio.Unite
                 // process mesh	 
                 foreach (Vector3 vertex in _stCubes[n].vertices)
                 {
-                    vertices.Add(vertex); 
+                    vertices.Add(new Vector3(vertex.x - alignXYZ.x, vertex.y - alignXYZ.y, vertex.z + alignXYZ.z));
                 }
                 normals.AddRange(_stCubes[n].normals);
                 uvs.AddRange(_stCubes[n].uv);
