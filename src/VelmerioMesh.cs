@@ -28,11 +28,11 @@ namespace Velmerio.Unite
     {
       return new Mesh
       {
-        vertices = (Vector3[]) vertices.Clone(),
-        normals = (Vector3[]) normals.Clone(),
-        uv = (Vector2[]) uv.Clone(),
-        colors = (Color[]) colors.Clone(),
-        triangles = (int[]) triangles.Clone()
+        vertices = (Vector3[]) vertices?.Clone(),
+        normals = (Vector3[]) normals?.Clone(),
+        uv = (Vector2[]) uv?.Clone(),
+        colors = (Color[]) colors?.Clone(),
+        triangles = (int[]) triangles?.Clone()
       };
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -49,6 +50,21 @@ namespace Velmerio.Unite.Tests
             Assert.True(front.Texture.GetPixel(1, 0) == new Color(0f, 0f, 1f));
             Assert.Equal(16, matrix.MinTextureWidth);
             Assert.Equal(8, matrix.MinTextureHeight);
+
+            // the colour lines' dotted decimals read the same where the culture writes a decimal comma
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            try
+            {
+                CultureInfo.CurrentCulture = comma;
+                Assert.True(Import(TwoVoxelBar.Replace("\n0 0 1\n", "\n0 0.5 1\n")).Mesh.colors.Contains(new Color(0f, 0.5f, 1f)));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         /// <summary>

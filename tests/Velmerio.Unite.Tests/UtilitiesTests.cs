@@ -33,6 +33,12 @@ namespace Velmerio.Unite.Tests
             Assert.Equal(velmerioMesh.uv, mesh.uv);
             Assert.Equal(velmerioMesh.colors, mesh.colors);
             Assert.Equal(velmerioMesh.triangles, mesh.triangles);
+            // arrays never set, or cleared, are handed on as not set
+            Mesh partial = new VelmerioMesh { vertices = velmerioMesh.vertices, triangles = velmerioMesh.triangles }.ToMesh();
+            Assert.Equal(velmerioMesh.vertices, partial.vertices);
+            Assert.Null(partial.normals);
+            velmerioMesh.Clear();
+            Assert.Null(velmerioMesh.ToMesh().triangles);
 
             mesh.uv1 = new[] { new Vector2(0.5f, 0f) };
             mesh.uv2 = new[] { new Vector2(0f, 0.5f) };

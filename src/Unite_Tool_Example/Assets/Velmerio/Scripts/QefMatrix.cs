@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Diagnostics;
 using System.Collections.Generic;
+using System.Globalization;
 using Velmerio.Unite.Utilities;
  
 namespace Velmerio.Unite
@@ -69,7 +70,7 @@ namespace Velmerio.Unite
                 for (int r = 5; r < 5 + index; r++) 
                 {
                     string[] tmp = _matrixData[r].Split(' ');
-                    tmpCols.Add(new Color(float.Parse(tmp[0]), float.Parse(tmp[1]), float.Parse(tmp[2])));
+                    tmpCols.Add(new Color(float.Parse(tmp[0], CultureInfo.InvariantCulture), float.Parse(tmp[1], CultureInfo.InvariantCulture), float.Parse(tmp[2], CultureInfo.InvariantCulture)));
                 }	 
                 return tmpCols.ToArray();
             }
