@@ -68,7 +68,7 @@ namespace Velmerio.Unite
             List<Vector3> vertices = new List<Vector3>();
             List<Vector3> normals = new List<Vector3>();
             List<Vector2> uvs = new List<Vector2>();
-            List<Color>   look = new List<Color>(); 
+            List<Color>   colors = new List<Color>(); 
             List<int> triangles = new List<int>();
             
             // pivot alignment for cubes
@@ -84,7 +84,7 @@ namespace Velmerio.Unite
                 }
                 normals.AddRange(_stCubes[n].normals);
                 uvs.AddRange(_stCubes[n].uv);
-                look.AddRange(_stCubes[n].colors);
+                colors.AddRange(_stCubes[n].colors);
                 
                 foreach (int triangle in _stCubes[n].triangles)
                 {
@@ -97,7 +97,7 @@ namespace Velmerio.Unite
 
             _mesh.vertices = vertices.ToArray();
             _mesh.normals = normals.ToArray();
-            _mesh.colors = look.ToArray();
+            _mesh.colors = colors.ToArray();
             _mesh.uv = uvs.ToArray();
             _mesh.triangles = triangles.ToArray();
         }

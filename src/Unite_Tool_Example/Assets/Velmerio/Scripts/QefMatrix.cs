@@ -65,9 +65,9 @@ namespace Velmerio.Unite
             if (HasData())
             { 
                 List<Color> tmpCols = new List<Color>(); 
-                int index = int.Parse(_matrixData[4]);    //number of colors
+                int colorCount = int.Parse(_matrixData[4]);    //number of colors
                 // colors
-                for (int r = 5; r < 5 + index; r++) 
+                for (int r = 5; r < 5 + colorCount; r++) 
                 {
                     string[] tmp = _matrixData[r].Split(' ');
                     tmpCols.Add(new Color(float.Parse(tmp[0], CultureInfo.InvariantCulture), float.Parse(tmp[1], CultureInfo.InvariantCulture), float.Parse(tmp[2], CultureInfo.InvariantCulture)));
@@ -88,8 +88,7 @@ namespace Velmerio.Unite
                 List<VelmerioCube> tmpCubes = new List<VelmerioCube>(); 
  
                 // dimensions
-                string dims = _matrixData[3] as String; 
-                string[] dimVal = dims.Split(new string[] { " " }, StringSplitOptions.None);
+                string[] dimVal = _matrixData[3].Split(new string[] { " " }, StringSplitOptions.None);
                 _props.Dimensions = new Vector3(int.Parse(dimVal[0]) - 1, int.Parse(dimVal[1]) - 1, int.Parse(dimVal[2]) - 1);
 
                 // cubes  
@@ -103,10 +102,10 @@ namespace Velmerio.Unite
                     int z = (int)_props.Dimensions.z - (int.Parse(cubeVal[2]) + 1);
  
                     // shape
-                    Color look = _colors[int.Parse(cubeVal[3])];
-                    byte cull = byte.Parse(cubeVal[4]); 
+                    Color color = _colors[int.Parse(cubeVal[3])];
+                    byte visibility = byte.Parse(cubeVal[4]); 
                     // add cube
-                    tmpCubes.Add(new VelmerioCube(x, y, z, look, cull)); 
+                    tmpCubes.Add(new VelmerioCube(x, y, z, color, visibility)); 
                 }
                 sw.Stop();
                 Utilities.DebugUtil.Log("Elapsed during import: " + sw.Elapsed);
@@ -150,7 +149,7 @@ namespace Velmerio.Unite
             List<Vector3> vertices = new List<Vector3>();
             List<Vector3> normals = new List<Vector3>();
             List<Vector2> uvs = new List<Vector2>();
-            List<Color>   look = new List<Color>(); 
+            List<Color>   colors = new List<Color>(); 
             List<int> triangles = new List<int>();
            
             // pivot alignment for cubes 
@@ -166,7 +165,7 @@ namespace Velmerio.Unite
                 }
                 normals.AddRange(_stCubes[n].normals);
                 uvs.AddRange(_stCubes[n].uv);
-                look.AddRange(_stCubes[n].colors);
+                colors.AddRange(_stCubes[n].colors);
 
                 foreach (int triangle in _stCubes[n].triangles)
                 {
@@ -178,7 +177,7 @@ namespace Velmerio.Unite
             } 
             _mesh.vertices = vertices.ToArray();
             _mesh.normals = normals.ToArray();
-            _mesh.colors = look.ToArray();
+            _mesh.colors = colors.ToArray();
             _mesh.uv = uvs.ToArray();
             _mesh.triangles = triangles.ToArray();
         }
