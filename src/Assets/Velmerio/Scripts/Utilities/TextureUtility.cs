@@ -109,10 +109,10 @@ namespace Velmerio.Unite.Utilities
 			Texture2D bledTexture = new Texture2D( texture.width + edgebleeding * 2, texture.height + edgebleeding * 2 );
 
             // cache edges pixels
-            Color[] leftEdge = texture.GetPixels( 0, 0, texture.width, 1 );
-            Color[] rightEdge = texture.GetPixels( 0, texture.height - 1, texture.width, 1 );
-            Color[] lowerEdge = texture.GetPixels( 0, 0, 1, texture.height );
-            Color[] upperEdge = texture.GetPixels( texture.width - 1, 0, 1, texture.height );
+            Color[] topEdge = texture.GetPixels( 0, 0, texture.width, 1 );
+            Color[] bottomEdge = texture.GetPixels( 0, texture.height - 1, texture.width, 1 );
+            Color[] leftEdge = texture.GetPixels( 0, 0, 1, texture.height );
+            Color[] rightEdge = texture.GetPixels( texture.width - 1, 0, 1, texture.height );
 			// cache and copy texture pixels
 			bledTexture.SetPixels( edgebleeding, edgebleeding, texture.width, texture.height, texture.GetPixels() );
 			
@@ -120,13 +120,13 @@ namespace Velmerio.Unite.Utilities
 			int i;
 			for ( i = 0; i < edgebleeding; i++ )
 			{	// generate edge pixels on top and bottom edges
-				bledTexture.SetPixels( edgebleeding, i, texture.width, 1, leftEdge );
-				bledTexture.SetPixels( edgebleeding, bledTexture.height - 1 - i, texture.width, 1, rightEdge );
+				bledTexture.SetPixels( edgebleeding, i, texture.width, 1, topEdge );
+				bledTexture.SetPixels( edgebleeding, bledTexture.height - 1 - i, texture.width, 1, bottomEdge );
 			}
 			for ( i = 0; i < edgebleeding; i++ )
 			{	// generate edge pixels on left and right edges
-				bledTexture.SetPixels( i, edgebleeding, 1, texture.height, lowerEdge );
-				bledTexture.SetPixels( bledTexture.width - 1 - i, edgebleeding, 1, texture.height, upperEdge );
+				bledTexture.SetPixels( i, edgebleeding, 1, texture.height, leftEdge );
+				bledTexture.SetPixels( bledTexture.width - 1 - i, edgebleeding, 1, texture.height, rightEdge );
 			}
 
 			
@@ -144,19 +144,19 @@ namespace Velmerio.Unite.Utilities
 				rightBottomCorners[i] = texture.GetPixel( texture.width - 1, texture.height - 1 );
 			}
 			// copy corners
+			int top;
+			int bottom;
 			int left;
 			int right;
-			int lower;
-			int upper;
-			lower = 0;
-			upper = bledTexture.width - edgebleeding;
 			left = 0;
-			right = bledTexture.height - edgebleeding;
+			right = bledTexture.width - edgebleeding;
+			top = 0;
+			bottom = bledTexture.height - edgebleeding;
 			
-			bledTexture.SetPixels( lower, left, edgebleeding, edgebleeding, leftTopCorners );
-			bledTexture.SetPixels( upper, left, edgebleeding, edgebleeding, rightTopCorners );
-			bledTexture.SetPixels( lower, right, edgebleeding, edgebleeding, leftBottomCorners );
-			bledTexture.SetPixels( upper, right, edgebleeding, edgebleeding, rightBottomCorners );
+			bledTexture.SetPixels( left, top, edgebleeding, edgebleeding, leftTopCorners );
+			bledTexture.SetPixels( right, top, edgebleeding, edgebleeding, rightTopCorners );
+			bledTexture.SetPixels( left, bottom, edgebleeding, edgebleeding, leftBottomCorners );
+			bledTexture.SetPixels( right, bottom, edgebleeding, edgebleeding, rightBottomCorners );
 			
 			bledTexture.Apply();
 			
