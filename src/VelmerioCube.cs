@@ -414,13 +414,13 @@ namespace Velmerio.Unite
     {
       bool[] mask = new bool[8];
       mask[0] = (visibility & 1) == 0;
-      mask[2] = (byte)(visibility & 2) == 2;
-      mask[1] = (byte)(visibility & 4) == 4;
-      mask[3] = (byte)(visibility & 8) == 8;
-      mask[4] = (byte)(visibility & 16) == 16;
-      mask[5] = (byte)(visibility & 32) == 32;
-      mask[6] = (byte)(visibility & 64) == 64;
-      mask[7] = (byte)(visibility & 128) == 128;
+      mask[2] = (visibility & 2) == 2;
+      mask[1] = (visibility & 4) == 4;
+      mask[3] = (visibility & 8) == 8;
+      mask[4] = (visibility & 16) == 16;
+      mask[5] = (visibility & 32) == 32;
+      mask[6] = (visibility & 64) == 64;
+      mask[7] = (visibility & 128) == 128;
       return mask;
     }
 

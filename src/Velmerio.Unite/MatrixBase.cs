@@ -470,7 +470,7 @@ namespace Velmerio.Unite
                 }
                 VelmerioUVNode root = new VelmerioUVNode(new Rect(0, 0, _minTextureWidth, _minTextureHeight));
                 float s = 1f / root.Width;
-                float ratio = (float)_minTextureWidth / (float)_minTextureHeight;// UV correction on ratio
+                float ratio = (float)_minTextureWidth / _minTextureHeight;// UV correction on ratio
                 for (i = 0; i < _stQuads.Count; i++)
                 {
                     VelmerioUVNode fittingNode = root.Insert(_stQuads[i]);
