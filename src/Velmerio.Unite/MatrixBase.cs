@@ -111,7 +111,7 @@ namespace Velmerio.Unite
             List<VelmerioQuad>[] sorted = SortQuadsByNormal();
             _stQuads.Clear();
             int mergecount = 0;
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < Constants.NUM_FACESPERVOXEL; i++)
             {
                 bool[] merged = new bool[sorted[i].Count];
                 for (int j = 0; j < sorted[i].Count; j++)
@@ -211,7 +211,7 @@ namespace Velmerio.Unite
             List<VelmerioQuad>[] sorted = SortQuadsByNormal();
             _stQuads.Clear();
             int mergecount = 0;
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < Constants.NUM_FACESPERVOXEL; i++)
             {
                 bool[] merged = new bool[sorted[i].Count];
                 for (int j = 0; j < sorted[i].Count; j++)
@@ -407,7 +407,7 @@ namespace Velmerio.Unite
         /// <returns></returns>
         protected virtual List<VelmerioQuad>[] SortQuadsByNormal()
         {
-            List<VelmerioQuad>[] lst = new List<VelmerioQuad>[6];
+            List<VelmerioQuad>[] lst = new List<VelmerioQuad>[Constants.NUM_FACESPERVOXEL];
             lst[0] = new List<VelmerioQuad>();
             lst[1] = new List<VelmerioQuad>();
             lst[2] = new List<VelmerioQuad>();
