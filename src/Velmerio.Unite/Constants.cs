@@ -227,12 +227,12 @@ namespace Velmerio.Unite
         #region Dialogue Messages
 
         /// <summary>
-        /// Velmerio.Unite: Velmerio a reacted without visibility mask section 
+        /// Velmerio.Unite: dialogue title for a Velmerio Binary (QB) file without visibility mask section.
         /// </summary>
         public const string EDDLG_QBFMT_NOVISMASK_TITLE = "File is missing the visibility mask data.";
 
         /// <summary>
-        /// Velmerio.Unite: Velmerio a reacted without visibility mask section 
+        /// Velmerio.Unite: dialogue message for a Velmerio Binary (QB) file without visibility mask section.
         /// </summary>
         public const string EDDLG_QBFMT_NOVISMASK = "The Velmerio Binary (.qb) file is missing the visibility mask. Re-Export the models from "
             + "Velmerio-Constructor again using the Velmerio.Unite presets.";

@@ -32,7 +32,7 @@ namespace Velmerio.Unite
         #region Constructors
 
         /// <summary>
-        /// Defer `PivotAlign = new PivotAlignment();` sets all alignments to center by default.
+        /// Default constructor sets all alignments to Center.
         /// </summary>
         public PivotAlignment()
         {

@@ -6,16 +6,16 @@ namespace Velmerio.Unite.Utilities
 	{
         public static void Transfer(ref Mesh dest, Mesh source, bool deep )
         {
-            // params
+            // clear the destination
 			dest.Clear();
-			// assign only-path-values from source's param that were updated
+			// assign the source's vertex data and triangles
 			dest.vertices = source.vertices;
 			dest.uv = source.uv;
 			dest.colors = source.colors;
 			dest.normals = source.normals;
 			dest.triangles = source.triangles;
 			
-			// assign all path values and full look
+			// assign the skinning, bounds, tangents and further uv sets too
 			if ( deep )
 			{
 				dest.bindposes = source.bindposes;
